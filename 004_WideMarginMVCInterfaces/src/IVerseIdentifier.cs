@@ -1,0 +1,9 @@
+namespace WideMargin.MVCInterfaces
+{
+    public interface IVerseIdentifier
+    {
+        string Book { get; }
+        int Chapter { get; }
+        int VerseNumber { get; }
+    }
+}
