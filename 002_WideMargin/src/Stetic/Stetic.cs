@@ -14,6 +14,24 @@ namespace Stetic {
 		}
 	}
 	
+	internal class BinContainer {
+		
+		// A Gtk.Bin neither requests nor allocates a size of its own: this passes both on to its child.
+		internal static void Attach (Gtk.Bin bin)
+		{
+			bin.SizeRequested += delegate (object sender, Gtk.SizeRequestedArgs args) {
+				if ((bin.Child != null)) {
+					args.Requisition = bin.Child.SizeRequest ();
+				}
+			};
+			bin.SizeAllocated += delegate (object sender, Gtk.SizeAllocatedArgs args) {
+				if ((bin.Child != null)) {
+					bin.Child.Allocation = args.Allocation;
+				}
+			};
+		}
+	}
+	
 	internal class ActionGroups {
 		
 		public static Gtk.ActionGroup GetActionGroup (System.Type type)

@@ -52,6 +52,18 @@ namespace WideMargin.GUI
                 _eventLock.Remove ( ref _newTabRequest, value );
             }
         }
+
+        public bool Editable
+        {
+            get
+            {
+                return _mainWindow.Sensitive;
+            }
+            set
+            {
+                _mainWindow.Invoke ( ( ) => _mainWindow.Sensitive = value );
+            }
+        }
         #endregion
 
         #region IDisposable implementation

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Gtk;
-using Gdk;
 using WideMargin.MVCInterfaces;
 using WideMargin.Utilities;
 
@@ -59,7 +58,7 @@ namespace WideMargin.GUI
         /// Thread called to focus Bible Bar
         /// </summary>
         /// <param name="state"></param>
-        public void FocusBibleBarCallback (Object state)
+        public void FocusBibleBarCallback (System.Object state)
         {
             Invoke ( ( ) => _bibleBar.GrabFocus ( ) );
         }
@@ -226,7 +225,7 @@ namespace WideMargin.GUI
             }
         }
 
-        public ISearchResultsView SearchView
+        public IFilteredView SearchView
         {
             get
             {
@@ -350,10 +349,35 @@ namespace WideMargin.GUI
                 } );
         }
 
-        public void RunOnUiThread (Action action)
+        public void RunOnUiThread (System.Action action)
         {
             Invoke ( action );
         }
+
+        /// <summary>
+        /// The page's own calls run on GTK's thread through the Widget extension.
+        /// </summary>
+        void Invoke (System.Action action)
+        {
+            WidgetExtensions.Invoke ( this, action );
+        }
+
+        public bool Editable
+        {
+            get
+            {
+                return Sensitive;
+            }
+            set
+            {
+                Invoke ( ( ) => Sensitive = value );
+            }
+        }
+
+        /// <summary>
+        /// Declared for IBibleView; this page has no Browse button: an empty bar shows the books.
+        /// </summary>
+        public event EventHandler<EventArgs> Browse;
 
         #region Private Fields
 

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Gtk;
+using WideMargin.GUI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WideMargin.Tests
+{
+    /// <summary>
+    /// Reads the GTK widgets as a user sees them. Every test's widgets run on its own thread.
+    /// </summary>
+    public abstract class GtkTest : IDisposable
+    {
+        protected GtkTest()
+        {
+            Application.Init();
+            new Label().InitializeInvoke();
+        }
+
+        public void Dispose()
+        {
+            Pump();
+            foreach (Window window in Window.ListToplevels())
+            {
+                window.Destroy();
+            }
+            Pump();
+        }
+
+        protected static void Pump()
+        {
+            while (Application.EventsPending())
+            {
+                Application.RunIteration();
+            }
+        }
+
+        protected static IEnumerable<T> Find<T>(Widget widget) where T : Widget
+        {
+            var children = widget is Container ? ((Container)widget).Children : new Widget[0];
+            return children.OfType<T>().Concat(children.SelectMany(Find<T>));
+        }
+
+        protected static string ShownText(Widget view)
+        {
+            return Find<TextView>(view).Single().Buffer.Text;
+        }
+
+        protected static void Click(Widget parent, string label)
+        {
+            Find<Button>(parent).Single(button => button.Label == label).Click();
+        }
+    }
+}
