@@ -44,7 +44,7 @@ namespace WideMargin.Database
         /// <summary>
         /// The verses whose text holds the given text, in any case, in book order.
         /// </summary>
-        public IEnumerable<IVerse> Search(string text)
+        public IEnumerable<Verse> Search(string text)
         {
             return verses.Value.Where(verse => verse.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) != -1).ToList();
         }

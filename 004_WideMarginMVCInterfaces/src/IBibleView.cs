@@ -96,6 +96,11 @@ namespace WideMargin.MVCInterfaces
         void ShowAutoCompleteList(IEnumerable<string> list);
 
         /// <summary>
+        /// Shows information about the program, asked for by RequestAboutInfo.
+        /// </summary>
+        void ShowAboutInfo(string text);
+
+        /// <summary>
         /// Runs the method on the UI thread. Useful for when we don't have access to a
         /// particular class's Invoke method.
         /// </summary>

@@ -18,8 +18,8 @@ namespace WideMargin.GUI
             _filterBox.Layout = ButtonBoxStyle.Start;
             PackStart ( _filterBox, false, false, 0 );
             ReorderChild ( _filterBox, 0 );
-            _scrolledWindow.Vadjustment.Changed += HandleScrolled;
-            _scrolledWindow.Vadjustment.ValueChanged += HandleScrolled;
+            _scrolledWindow.Vadjustment.Changed += HandleAdjustmentChanged;
+            _scrolledWindow.Vadjustment.ValueChanged += (sender, e) => CheckForEnd ( );
         }
 
         #region IFilteredView implementation
@@ -56,19 +56,35 @@ namespace WideMargin.GUI
         }
         #endregion
 
-        void HandleScrolled (object sender, EventArgs e)
+        /// <summary>
+        /// The text's height grows while GTK lays it out, first when idle: the end is looked for
+        /// once it is done.
+        /// </summary>
+        void HandleAdjustmentChanged (object sender, EventArgs e)
         {
+            if ( !_checkQueued )
+            {
+                _checkQueued = true;
+                GLib.Idle.Add ( CheckForEnd );
+            }
+        }
+
+        bool CheckForEnd ( )
+        {
+            _checkQueued = false;
             Adjustment adjustment = _scrolledWindow.Vadjustment;
             if ( adjustment.Value + adjustment.PageSize >= adjustment.Upper )
             {
                 EventHelper.Fire ( MoreResultsRequired, this, EventArgs.Empty );
             }
+            return false;
         }
 
         #region Private Fields
 
         readonly HButtonBox _filterBox;
         IEnumerable<Filter> _filters;
+        bool _checkQueued;
         #endregion
     }
 }
