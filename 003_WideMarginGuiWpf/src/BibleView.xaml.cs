@@ -332,7 +332,7 @@ namespace WideMargin.Gui.Wpf
 
         public void ChangeBibleBar(string text)
         {
-            throw new NotSupportedException();
+            Dispatcher.Invoke(new Action(() => _searchBox.Text = text));
         }
 
         public void ShowAutoCompleteList(IEnumerable<string> list)
@@ -342,7 +342,7 @@ namespace WideMargin.Gui.Wpf
 
         public void ShowAboutInfo(string text)
         {
-            throw new NotSupportedException();
+            Dispatcher.Invoke(new Action(() => MessageBox.Show(text)));
         }
 
         public void RunOnUiThread(Action action)

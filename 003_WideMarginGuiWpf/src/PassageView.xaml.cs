@@ -48,7 +48,7 @@ namespace WideMargin.Gui.Wpf
             foreach (IVerse verse in searchResults)
             {
                 passageBuilder.Append(" ");
-                passageBuilder.Append(verse.Text);
+                passageBuilder.Append(verse.Contents);
             }
             passageBuilder.Append(formatter.Footer());
             

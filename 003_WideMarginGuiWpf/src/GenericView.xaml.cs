@@ -14,7 +14,7 @@ using WideMargin.Utilities;
 
 namespace WideMargin.Gui.Wpf
 {
-    public partial class WebView : UserControl
+    public partial class GenericView : UserControl, IGenericView
     {
         /// <summary>
         /// The installed browser version is read once per type, through a Windows Forms WebBrowser,
@@ -57,7 +57,7 @@ namespace WideMargin.Gui.Wpf
         public event EventHandler<LinkClickedEventArgs<String>> ActionLinkClicked;
         public event EventHandler<EventArgs> RequestMore;
 
-        public WebView()
+        public GenericView()
         {
             InitializeComponent();
             _browserControl.Navigating += BrowserControl_Navigating;
@@ -303,7 +303,7 @@ namespace WideMargin.Gui.Wpf
             ExecuteScript("AppendMarkup", text); 
         }
 
-        internal string Text
+        public string Text
         {
             set
             {
