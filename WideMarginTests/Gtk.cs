@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Gtk;
+using WideMargin.Database;
 using WideMargin.GUI;
 using Xunit;
 
@@ -14,6 +15,11 @@ namespace WideMargin.Tests
     /// </summary>
     public abstract class GtkTest : IDisposable
     {
+        /// <summary>
+        /// The text, read once for all the GTK tests.
+        /// </summary>
+        protected static readonly BibleDatabase Database = new BibleDatabase();
+
         protected GtkTest()
         {
             Application.Init();

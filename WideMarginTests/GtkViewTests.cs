@@ -45,7 +45,7 @@ namespace WideMargin.Tests
             window.Add(page);
             window.SetDefaultSize(300, 200);
             window.ShowAll();
-            var verses = new BibleDatabase().GetChapter("Psalms", 119).ToList();
+            var verses = Database.GetChapter("Psalms", 119).ToList();
             page.ShowVerses(verses);
             page.ScrollToVerse(verses[99]);
             Pump();

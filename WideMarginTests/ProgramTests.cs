@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using Gtk;
 using WideMargin.Controllers;
-using WideMargin.Database;
 using WideMargin.GUI;
 using Xunit;
 
@@ -14,8 +13,6 @@ namespace WideMargin.Tests
     /// </summary>
     public class ProgramTests : GtkTest
     {
-        static readonly BibleDatabase Database = new BibleDatabase();
-
         GTKWideMarginView _view;
         Notebook _notebook;
 
