@@ -38,6 +38,27 @@ namespace WideMargin.Tests
         }
 
         [Fact]
+        public void NewTextShowsFromItsStart()
+        {
+            var view = new FilteredView();
+            var window = new Window("text");
+            window.Add(view);
+            window.SetDefaultSize(300, 200);
+            window.ShowAll();
+            string chapter = string.Join(" ", Database.GetChapter("Psalms", 119).Select(verse => verse.Contents));
+            view.Text = chapter;
+            Pump();
+            view.MoreResultsRequired += (sender, e) => view.AppendText("more");
+            Adjustment adjustment = Find<ScrolledWindow>(view).Single().Vadjustment;
+            adjustment.Value = adjustment.Upper - adjustment.PageSize - 1;
+            Pump();
+            view.Text = "new " + chapter;
+            Pump();
+            Assert.StartsWith("new ", ShownText(view));
+            Assert.Equal(0, Find<TextView>(view).Single().VisibleRect.Y);
+        }
+
+        [Fact]
         public void PassagePageScrollsToTheAnchor()
         {
             var page = new PassagePage();

@@ -50,6 +50,7 @@ namespace WideMargin.GUI
         {
             set
             {
+                _scrolledWindow.Vadjustment.Value = 0;
                 _buffer.Text = string.Empty;
                 _links.Clear ( );
                 _anchors.Clear ( );
