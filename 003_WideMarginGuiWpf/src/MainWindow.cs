@@ -87,7 +87,8 @@ namespace WideMargin.Gui.Wpf
         }
 
         /// <summary>
-        /// Closing the last tab closes the window, which ends the program.
+        /// Closing the last tab closes the window, which ends the program. When the selected tab
+        /// before "+" closes, its left neighbour is selected first, so the removal does not land on "+".
         /// </summary>
         private void BibleView_TabCloseRequested(object sender, EventArgs e)
         {
@@ -96,7 +97,13 @@ namespace WideMargin.Gui.Wpf
                 Close();
                 return;
             }
-            _tabControl.Items.Remove(((BibleView)sender).TabPage);
+            TabItem tabPage = ((BibleView)sender).TabPage;
+            int index = _tabControl.Items.IndexOf(tabPage);
+            if (_tabControl.SelectedItem == tabPage && index == _tabControl.Items.Count - 2)
+            {
+                _tabControl.SelectedIndex = index - 1;
+            }
+            _tabControl.Items.Remove(tabPage);
         }
     }
 }
