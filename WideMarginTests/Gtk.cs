@@ -44,6 +44,17 @@ namespace WideMargin.Tests
             }
         }
 
+        /// <summary>
+        /// Shows the widget in a small window, so that GTK lays it out and it can scroll.
+        /// </summary>
+        protected static void ShowInWindow(Widget widget)
+        {
+            var window = new Window("test");
+            window.Add(widget);
+            window.SetDefaultSize(300, 200);
+            window.ShowAll();
+        }
+
         protected static IEnumerable<T> Find<T>(Widget widget) where T : Widget
         {
             var children = widget is Container ? ((Container)widget).Children : new Widget[0];

@@ -41,10 +41,7 @@ namespace WideMargin.Tests
         public void NewTextShowsFromItsStart()
         {
             var view = new FilteredView();
-            var window = new Window("text");
-            window.Add(view);
-            window.SetDefaultSize(300, 200);
-            window.ShowAll();
+            ShowInWindow(view);
             string chapter = string.Join(" ", Database.GetChapter("Psalms", 119).Select(verse => verse.Contents));
             view.Text = chapter;
             Pump();
@@ -62,10 +59,7 @@ namespace WideMargin.Tests
         public void PassagePageScrollsToTheAnchor()
         {
             var page = new PassagePage();
-            var window = new Window("passage");
-            window.Add(page);
-            window.SetDefaultSize(300, 200);
-            window.ShowAll();
+            ShowInWindow(page);
             var verses = Database.GetChapter("Psalms", 119).ToList();
             page.ShowVerses(verses);
             page.ScrollToVerse(verses[99]);
