@@ -25,6 +25,11 @@ namespace WideMargin.Tests
             Assert.Equal("verse John 3:16 2", clicked);
             view.ActivateLink(16, 1);
             Assert.Equal("action Genesis 1", clicked);
+            view.Text = "<a href=Exodus class='book'>Exodus</a> <a class='book' href='Leviticus'>Leviticus</a>";
+            view.ActivateLink(0, 1);
+            Assert.Equal("action Exodus 1", clicked);
+            view.ActivateLink(7, 1);
+            Assert.Equal("action Leviticus 1", clicked);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace WideMargin.GUI
                 IEnumerable<string> attributes = SplitAttrubutes(tag.Substring(firstWhiteSpace+1, tag.Length - firstWhiteSpace-1));
                 foreach(string attribute in attributes){
                  
-                    string[] keyPair = attribute.Split('=');
+                    string[] keyPair = attribute.Trim().Split('=');
                     string value = keyPair[1];
                     if(value[0] == '\''){
                         // Drops the first and last characters, which are taken as the quotes.
@@ -67,8 +67,8 @@ namespace WideMargin.GUI
             }
 
             
-            // The separator is kept in the piece, so the caller's index moves past it. For "a='x
-            // y' b=2", the first piece is "a='x y'".
+            // The separator is kept in the piece, so the caller's index moves past it, and the caller
+            // trims it off. For "a='x y' b=2", the pieces are "a='x y'" and " b=2".
             return attributes.Substring(startIndex,nextSeparator-startIndex+1);
         }
 
