@@ -306,8 +306,9 @@ namespace WideMargin.GUI
 
         protected virtual void HandleMenuClicked (object sender, EventArgs e)
         {
-            // A new menu is built on every click.
+            // A new menu is built on every click, and destroyed once it is done with.
             Menu menu = new Menu ( );
+            menu.SelectionDone += (o, args) => menu.Destroy ( );
             MenuItem aboutItem = new MenuItem ( "About" );
             aboutItem.Activated += HandleAboutMenuItemActivated;
             menu.Add ( aboutItem );
