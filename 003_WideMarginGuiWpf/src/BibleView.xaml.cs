@@ -27,6 +27,10 @@ namespace WideMargin.Gui.Wpf
         /// Null until the first Show call.
         /// </summary>
         private UserControl _currentControl;
+        /// <summary>
+        /// The window whose moves close the popups, from Loaded until Unloaded.
+        /// </summary>
+        private System.Windows.Window _parentWindow;
 
         public BibleView()
         {
@@ -42,6 +46,7 @@ namespace WideMargin.Gui.Wpf
             _searchBox.LostKeyboardFocus+=new KeyboardFocusChangedEventHandler(SearchBox_LostKeyboardFocus);
             _searchBox.KeyUp += new System.Windows.Input.KeyEventHandler(SearchBox_KeyUp);
             Loaded += new RoutedEventHandler(BibleView_Loaded);
+            Unloaded += new RoutedEventHandler(BibleView_Unloaded);
 
             _settingsButton.LostFocus += new RoutedEventHandler(SettingsButton_LostFocus);
             _settingsButton.LostMouseCapture += new MouseEventHandler(SettingsButton_LostMouseCapture);
@@ -129,9 +134,19 @@ namespace WideMargin.Gui.Wpf
         void BibleView_Loaded(object sender, RoutedEventArgs e)
         {
             _searchBox.Focus();
-            var parentWindow = System.Windows.Window.GetWindow(this);
-            parentWindow.LocationChanged += new EventHandler(Window_LocationChanged);
-            parentWindow.SizeChanged += new SizeChangedEventHandler(Window_SizeChanged);
+            _parentWindow = System.Windows.Window.GetWindow(this);
+            _parentWindow.LocationChanged += new EventHandler(Window_LocationChanged);
+            _parentWindow.SizeChanged += new SizeChangedEventHandler(Window_SizeChanged);
+        }
+
+        /// <summary>
+        /// A view is unloaded when its tab is switched away from or closed; the window then lets
+        /// it go, and the next Loaded hooks it up again.
+        /// </summary>
+        void BibleView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _parentWindow.LocationChanged -= new EventHandler(Window_LocationChanged);
+            _parentWindow.SizeChanged -= new SizeChangedEventHandler(Window_SizeChanged);
         }
 
         private void Window_SizeChanged(object sender, SizeChangedEventArgs e)
