@@ -186,7 +186,7 @@ namespace WideMargin.Gui.Wpf
                 }
                 else if (child.NodeType == System.Xml.XmlNodeType.Text)
                 {
-                    builder.Append(child.ToString());
+                    builder.Append(((XText)child).Value);
                 }
             }
         }
@@ -222,6 +222,11 @@ namespace WideMargin.Gui.Wpf
                     this.Dispatcher.Invoke(new Action(() =>
                     {
                         string htmlText = (string)Clipboard.GetData(DataFormats.Html);
+                        if (htmlText == null || htmlText.IndexOf("<BODY") == -1)
+                        {
+                            // No body to read: the browser's own copy stays on the clipboard.
+                            return;
+                        }
 
                         //The Clipboard HTML format may not actually start from "<HTML>",
                         //it is necessary to only get the body of the HTML that actually
