@@ -21,7 +21,7 @@ namespace WideMargin.Gui.Wpf
         private FilteredView _booksView;
 
         private TabTitle _tabTitle;
-        private bool _completionInitalised = false;
+        private bool _completionInitialised = false;
         IEnumerable<string> _books;
         /// <summary>
         /// Null until the first Show call.
@@ -187,10 +187,10 @@ namespace WideMargin.Gui.Wpf
         /// </summary>
         void SearchBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (!_completionInitalised)
+            if (!_completionInitialised)
             {
                 EventHelper.Fire(RequestAutoCompleteList, this, new EventArgs());
-                _completionInitalised = true;
+                _completionInitialised = true;
             }
 
             _autoComplete.IsOpen = true;

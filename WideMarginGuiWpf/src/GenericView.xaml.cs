@@ -99,7 +99,7 @@ namespace WideMargin.Gui.Wpf
             return false;
         }
 
-        private bool ShouldIncludedElement(XElement element)
+        private bool ShouldIncludeElement(XElement element)
         {            
             if (element.Attributes("class").Any())
             {
@@ -167,7 +167,7 @@ namespace WideMargin.Gui.Wpf
                 if (child.NodeType == System.Xml.XmlNodeType.Element)
                 {
                     var childElement = child as XElement;
-                    if (ShouldIncludedElement(childElement))
+                    if (ShouldIncludeElement(childElement))
                     {
                         if (IsVerseNumber(childElement))
                         {
@@ -270,7 +270,7 @@ namespace WideMargin.Gui.Wpf
             if (versification.TryCreateVerseIdentifier(targetParts[0], out identifier))
             {
                 // Fire the event.
-                var linkClickedArgs = new LinkClickedEventArgs<IVerseIdentifier>(identifier, MaIEMouseButtons(mouseButton));
+                var linkClickedArgs = new LinkClickedEventArgs<IVerseIdentifier>(identifier, MapIEMouseButtons(mouseButton));
                 // The event is raised on a thread-pool task, so handlers run off the UI thread and
                 // after navigation has been cancelled.
                 new System.Threading.Tasks.Task(() => EventHelper.Fire(VerseLinkClicked, this, linkClickedArgs)).Start();
@@ -279,14 +279,14 @@ namespace WideMargin.Gui.Wpf
             {
                 // Fire the event.
                 new System.Threading.Tasks.Task(() => EventHelper.Fire(ActionLinkClicked, this, 
-                    new LinkClickedEventArgs<string>(targetParts[0], MaIEMouseButtons(mouseButton)))).Start();
+                    new LinkClickedEventArgs<string>(targetParts[0], MapIEMouseButtons(mouseButton)))).Start();
             }
         }
 
         /// <summary>
         /// Maps 5 to 2 and 2 to 1. Any other value is returned unchanged.
         /// </summary>
-        private int MaIEMouseButtons(int button)
+        private int MapIEMouseButtons(int button)
         {
             if (button == 5)
             {

@@ -154,10 +154,10 @@ namespace WideMargin.GUI
         {
             // The autocomplete list is requested once per tab, on the first edit. The flag is set
             // after firing, so if a handler throws, the next edit asks again.
-            if ( !_completionInitalised )
+            if ( !_completionInitialised )
             {
                 EventHelper.Fire ( _requestAutoCompleteList, this, new EventArgs ( ) );
-                _completionInitalised = true;
+                _completionInitialised = true;
             }
             // Fires on every change with the full current text, which may be empty.
             EventHelper.Fire ( _searchResult, this, new StringEventArgs ( _bibleBar.Text ) );
@@ -387,7 +387,7 @@ namespace WideMargin.GUI
         /// </summary>
         readonly EventLocker _eventLocker = new EventLocker ( );
 
-        bool _completionInitalised = false;
+        bool _completionInitialised = false;
         ListStore _completionStore;
         Gtk.Widget _content;
         Label _tabLabel;

@@ -20,7 +20,7 @@ namespace WideMargin.GUI
                 Name = tag;
             }else{
                 Name = tag.Substring(0, firstWhiteSpace);
-                IEnumerable<string> attributes = SplitAttrubutes(tag.Substring(firstWhiteSpace+1, tag.Length - firstWhiteSpace-1));
+                IEnumerable<string> attributes = SplitAttributes(tag.Substring(firstWhiteSpace+1, tag.Length - firstWhiteSpace-1));
                 foreach(string attribute in attributes){
                  
                     string[] keyPair = attribute.Trim().Split('=');
@@ -36,7 +36,7 @@ namespace WideMargin.GUI
             
         }
 
-        private IEnumerable<string> SplitAttrubutes(string attributes)
+        private IEnumerable<string> SplitAttributes(string attributes)
         {
            
             List<string> subStrings = new List<string>();
