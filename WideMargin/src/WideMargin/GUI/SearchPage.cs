@@ -160,7 +160,7 @@ namespace WideMargin.GUI
                 _completionInitialised = true;
             }
             // Fires on every change with the full current text, which may be empty.
-            EventHelper.Fire ( _searchResult, this, new StringEventArgs ( _bibleBar.Text ) );
+            EventHelper.Fire ( _searchRequest, this, new StringEventArgs ( _bibleBar.Text ) );
         }
 
         void ShowWidget (Widget widget)
@@ -185,11 +185,11 @@ namespace WideMargin.GUI
         {
             add
             {
-                _eventLocker.Add ( ref _searchResult, value );
+                _eventLocker.Add ( ref _searchRequest, value );
             }
             remove
             {
-                _eventLocker.Remove ( ref _searchResult, value );
+                _eventLocker.Remove ( ref _searchRequest, value );
             }
         }
 
@@ -401,7 +401,7 @@ namespace WideMargin.GUI
 
         event EventHandler<EventArgs> _requestAboutInfo;
         event EventHandler<EventArgs> _closing;
-        event EventHandler<StringEventArgs> _searchResult;
+        event EventHandler<StringEventArgs> _searchRequest;
         event EventHandler<EventArgs> _requestAutoCompleteList;
         event EventHandler<EventArgs> _navigateBackwards;
         event EventHandler<EventArgs> _navigateForwards;
