@@ -50,12 +50,12 @@ namespace WideMargin.Gui.Wpf
 
             _settingsButton.LostFocus += new RoutedEventHandler(SettingsButton_LostFocus);
             _settingsButton.LostMouseCapture += new MouseEventHandler(SettingsButton_LostMouseCapture);
-            _settingsButton.LostKeyboardFocus += new KeyboardFocusChangedEventHandler(_settingsButton_LostKeyboardFocus);
+            _settingsButton.LostKeyboardFocus += new KeyboardFocusChangedEventHandler(SettingsButton_LostKeyboardFocus);
         }
 
         internal TabItem TabPage { get; set; }
 
-        void _settingsButton_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        void SettingsButton_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
             _settingsPopup.IsOpen = false;
         }

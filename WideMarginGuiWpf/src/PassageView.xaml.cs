@@ -22,16 +22,16 @@ namespace WideMargin.Gui.Wpf
             InitializeComponent();
             // The view re-raises these under its own sender, so listeners subscribe to the passage
             // view and not to _genericView.
-            _genericView.RequestVersification += WebViewRequestVersification;
-            _genericView.VerseLinkClicked += WebViewVerseLinkClicked;
+            _genericView.RequestVersification += GenericViewRequestVersification;
+            _genericView.VerseLinkClicked += GenericViewVerseLinkClicked;
         }
 
-        private void WebViewVerseLinkClicked(object sender, LinkClickedEventArgs<IVerseIdentifier> e)
+        private void GenericViewVerseLinkClicked(object sender, LinkClickedEventArgs<IVerseIdentifier> e)
         {
             EventHelper.Fire(VerseLinkClicked, this, e);
         }
 
-        private void WebViewRequestVersification(object sender, RequestVersificationEventArgs e)
+        private void GenericViewRequestVersification(object sender, RequestVersificationEventArgs e)
         {
             EventHelper.Fire(RequestVersification, this, e);
         }
