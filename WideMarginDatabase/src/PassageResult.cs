@@ -88,14 +88,13 @@ namespace WideMargin.Database
 
             if (!items[i].Contains(":"))
             {
-                int c;
-                if(!int.TryParse(items[i], out c))
+                if(!int.TryParse(items[i], out chapter))
                 {
                     passageResult = null;
                     return false;
                 }
 
-                passageResult = new PassageResult(queryText, book, c);
+                passageResult = new PassageResult(queryText, book, chapter);
                 return true;
             }
 
