@@ -93,7 +93,7 @@ public partial class MainWindow: Gtk.Window
 				_noteBook.CurrentPage=_noteBook.NPages-3;
 			}
 		}
-		_noteBook.Remove((Gtk.Widget)sender);
+		_noteBook.Remove(tab);
 		_tabPages.Remove(tab as SearchPage);
 		nPages--;
 		// Only the "+" page is left.

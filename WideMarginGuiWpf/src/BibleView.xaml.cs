@@ -409,13 +409,11 @@ namespace WideMargin.Gui.Wpf
 
         CustomPopupPlacement[] SettingsPopupPlacement(Size popupSize, Size targetSize, Point offset)
         {
-            CustomPopupPlacement[] ttplaces = new[] { 
-            new CustomPopupPlacement() {Point = new Point(
-                offset.X  - popupSize.Width +targetSize.Width, 
-                offset.Y  + targetSize.Height), }
-        };
-
-            return ttplaces;
+            return new[] { 
+                new CustomPopupPlacement() {Point = new Point(
+                    offset.X  - popupSize.Width +targetSize.Width, 
+                    offset.Y  + targetSize.Height), }
+            };
         }
     }
 }

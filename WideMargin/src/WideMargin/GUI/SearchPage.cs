@@ -58,7 +58,7 @@ namespace WideMargin.GUI
         /// Thread called to focus Bible Bar
         /// </summary>
         /// <param name="state"></param>
-        public void FocusBibleBarCallback (System.Object state)
+        public void FocusBibleBarCallback (object state)
         {
             Invoke ( ( ) => _bibleBar.GrabFocus ( ) );
         }
