@@ -9,7 +9,7 @@ using Xunit;
 namespace WideMargin.Tests
 {
     /// <summary>
-    /// The jobs, through GTKWideMarginView and the controllers as Main joins them.
+    /// What a user does, through GTKWideMarginView and the controllers as Main joins them.
     /// </summary>
     public class ProgramTests : GtkTest
     {
